@@ -158,9 +158,9 @@ namespace UnityEngine
         internal void Destroy()
         {
             GameObject[] tree = Tree().ToArray();
-            foreach (GameObject o in tree.Where(o => o.activeInHierarchy).ToList())
+            foreach (GameObject shown in tree.Where(o => o.activeInHierarchy))
             {
-                o.Send("OnDisable");
+                shown.Send("OnDisable");
             }
             transform.parent = null;
             foreach (GameObject o in tree)
