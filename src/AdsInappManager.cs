@@ -69,6 +69,7 @@ public class AdsInappManager : MonoBehaviour
     {
         if (instance) {
             DestroyImmediate(gameObject);
+            return;
         } else {
             DontDestroyOnLoad(gameObject);
             instance = this;
@@ -442,7 +443,7 @@ public class AdsInappManager : MonoBehaviour
 
     bool isAdmobRewardedVideoAvailable()
     {
-        return admobRewardedVideo.IsLoaded();
+        return admobRewardedVideo != null && admobRewardedVideo.IsLoaded();
     }
 
     bool isAdmobVideoInterstitialAvailable()

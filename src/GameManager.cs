@@ -50,12 +50,13 @@ public class GameManager : MonoBehaviour {
     {
         if (stopWatchActivate)
         {
-            time = time - ( 0.015f * Time.timeScale );
+            time = time - Time.deltaTime;
 
         }
-        if (time <= 0)
+        if (stopWatchActivate && time <= 0)
         {
             time = 0;
+            stopWatchActivate = false;
             Debug.Log("Level Failed");
             SceneManager.LoadScene(4);
         }

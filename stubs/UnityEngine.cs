@@ -466,6 +466,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
+
+        // No clock: each frame lasts this long, which the start or a test may set.
+        public static float unscaledDeltaTime = 0.015f;
+
+        public static float deltaTime
+        {
+            get { return unscaledDeltaTime * timeScale; }
+        }
     }
 
     // A name only: no sound data.

@@ -40,8 +40,16 @@ public class AdsTests : SceneTest
     public void PurchasedGameStartsNoNetwork()
     {
         PlayerPrefs.SetInt("inAppPurchased", 1);
-        StartAds();
+        AdsInappManager ads = StartAds();
         Assert.DoesNotContain(Printed(), line => networks.Any(line.StartsWith));
+
+        // Networks that an earlier test started may still hold ads; once those are used up,
+        // the AdMob video that a purchase never loads is asked for.
+        Advertisement.noFill = Chartboost.noFill = AppTrackerAndroid.noFill = true;
+        while (ads.isRewardedVideoAvailable())
+        {
+            ads.showRewardedVideo();
+        }
     }
 
     [Fact]

@@ -31,15 +31,19 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void EachFrameLowersTheTimerUntilTheLevelFails()
+    public void EachFrameLowersTheTimerByItsLengthUntilTheLevelFailsOnce()
     {
-        GameManager game = Play(0.02f);
+        GameManager game = Play(1f);
         Printed();
+        // A slow device's frames last longer and take as much more off.
+        Time.unscaledDeltaTime = 0.4f;
         game.gameObject.SendMessage("Update");
-        Assert.Equal(0.005f, game.time, 4);
+        Assert.Equal(0.6f, game.time, 4);
+        game.gameObject.SendMessage("Update");
+        game.gameObject.SendMessage("Update");
         game.gameObject.SendMessage("Update");
         Assert.Equal(0f, game.time);
-        Assert.Equal(new[] { "[UI] TimerText: 0", "Level Failed", "[Scene] load scene 4" }, Printed());
+        Assert.Equal(new[] { "[UI] TimerText: 1", "[UI] TimerText: 0", "Level Failed", "[Scene] load scene 4" }, Printed());
     }
 
     [Fact]

@@ -16,6 +16,7 @@ public abstract class SceneTest : IDisposable
 {
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
+    readonly float frameLength = Time.unscaledDeltaTime;
 
     protected SceneTest()
     {
@@ -37,6 +38,7 @@ public abstract class SceneTest : IDisposable
             UnityEngine.Object.DestroyImmediate(gameObject);
         }
         PlayerPrefs.DeleteAll();
+        Time.unscaledDeltaTime = frameLength;
         Advertisement.noFill = Chartboost.noFill = Ads.noFill = AdRequest.noFill = AppTrackerAndroid.noFill = false;
         Console.SetOut(console);
     }
