@@ -266,7 +266,7 @@ public class PlatformPoint : MonoBehaviour
 
         // Sampling starts at t = 1/Smoothness, not 0, so the node itself is not included. With 20:
         // t = 0.05, 0.10, … 1.0, giving 20 points ending at endPoint.
-        var newShootValue = smothFactor;
+        var t = smothFactor;
 
         Vector3 currentPoint;
         List<Vector3> bezierPoints = new List<Vector3>();
@@ -275,14 +275,14 @@ public class PlatformPoint : MonoBehaviour
         {
             // Cubic Bezier: P0 this node, P1 start tangent in world space, P2 endHandle, P3
             // endPoint. startTangent must exist here.
-            currentPoint = Pow((1 - newShootValue), 3) * this.transform.position +
-                        3 * Pow((1 - newShootValue), 2) * newShootValue * handle.startTangent.position +
-                        3 * (1 - newShootValue) * Pow(newShootValue, 2) * endHandle +
-                        Pow(newShootValue, 3) * endPoint;
+            currentPoint = Pow((1 - t), 3) * this.transform.position +
+                        3 * Pow((1 - t), 2) * t * handle.startTangent.position +
+                        3 * (1 - t) * Pow(t, 2) * endHandle +
+                        Pow(t, 3) * endPoint;
 
             bezierPoints.Add(currentPoint);
 
-            newShootValue += smothFactor;
+            t += smothFactor;
         }
 
         return bezierPoints.ToArray();
@@ -363,7 +363,7 @@ public class PlatformPoint : MonoBehaviour
 
         var thisIndex = points.IndexOf(this.gameObject);
 
-        IsFirst = thisIndex == 0 ? true : false;
+        IsFirst = thisIndex == 0;
     }
 
     /// <summary>
